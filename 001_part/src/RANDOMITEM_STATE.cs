@@ -1,0 +1,8 @@
+//------------------
+//  RANDOMITEM_SATTE
+public enum RANDOMITEM_STATE
+{
+	CAN_BUY = 0,
+	NO_GEM,
+	HAVE_ITEM
+}
