@@ -61,9 +61,9 @@ public class MenuSurviveController : MonoBehaviour
 	{
 		GameRunningData.m_pIns.isGaming = true;
 
-		if(GameRunningData.m_pIns.m_EquipNPCs[0].type == Brocade.NPCTYPE.NTPCTYPE_NONE
-           && GameRunningData.m_pIns.m_EquipNPCs[1].type == Brocade.NPCTYPE.NTPCTYPE_NONE 
-           && GameRunningData.m_pIns.m_EquipNPCs[2].type == Brocade.NPCTYPE.NTPCTYPE_NONE)
+		if(GameRunningData.m_pIns.m_EquipNPCs[0].type == NPC_TYPE.NPC_NONE
+           && GameRunningData.m_pIns.m_EquipNPCs[1].type == NPC_TYPE.NPC_NONE 
+           && GameRunningData.m_pIns.m_EquipNPCs[2].type == NPC_TYPE.NPC_NONE)
 		{
 			// The return skips all scene setup, so the player must pick an NPC and restart again.
 			PanelUIController.usingIn.SelectNPCJudge();

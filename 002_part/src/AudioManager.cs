@@ -47,6 +47,7 @@ public class AudioManager : MonoBehaviour
             m_MusicSource = audioSource;
             audioSource.loop = IsLoop;
             audioSource.volume = m_MusicVolume;
+            audioSource.Play();
         }
         else
         {

@@ -1,0 +1,7 @@
+//----------------
+//  MusicState
+public enum MusicState
+{
+	on = 0,
+	off = 1
+}
