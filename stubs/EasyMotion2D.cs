@@ -57,6 +57,8 @@ namespace EasyMotion2D
 		Dictionary<string, SpriteAnimationState> m_States = new Dictionary<string, SpriteAnimationState>();
 		SpriteAnimationState m_Playing;
 		public SpriteAnimationClip clip;
+		/// <summary>Scene data: play the default clip at start.</summary>
+		public bool playAutomatically;
 		public bool isPlaying { get { return m_Playing != null; } }
 
 		/// <summary>Scene data: a clip of this length, with events (name at time).</summary>
@@ -74,7 +76,7 @@ namespace EasyMotion2D
 			get
 			{
 				SpriteAnimationState s;
-				if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new SpriteAnimationState { clip = new SpriteAnimationClip { name = name } };
+				if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new SpriteAnimationState { clip = new SpriteAnimationClip { name = name, length = 1, loop = true } };
 				return s;
 			}
 		}
@@ -88,6 +90,8 @@ namespace EasyMotion2D
 		}
 
 		public void StopAll() { m_Playing = null; }
+
+		void Start() { if (playAutomatically && clip != null && m_Playing == null) Play(clip.name); }
 
 		void Update()
 		{

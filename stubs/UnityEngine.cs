@@ -80,10 +80,11 @@ namespace UnityEngine
 		}
 
 		public GameObject gameObject { get { return this; } }
-		public bool active { get { return m_Active; } set { m_Active = value; } }
+		/// <summary>Activating an object wakes its scripts that have not woken yet.</summary>
+		public bool active { get { return m_Active; } set { m_Active = value; if (value && !Engine.s_Building) AwakeAll(); } }
 		public void SetActiveRecursively(bool state)
 		{
-			m_Active = state;
+			active = state;
 			foreach (Transform child in transform.m_Children.ToArray()) child.gameObject.SetActiveRecursively(state);
 		}
 
@@ -434,7 +435,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute;
+		public bool loop;
+		bool m_Mute;
+		public bool mute { get { return m_Mute; } set { if (value != m_Mute && isPlaying) Engine.Log("music: " + (value ? "mute " : "unmute ") + Clip); m_Mute = value; } }
 		public float volume = 1;
 		public bool isPlaying;
 		string Clip { get { return clip == null ? "(none)" : clip.name; } }

@@ -266,6 +266,7 @@ public class NPCActiveManager : MonoBehaviour
         if (evt.stringParameter == "EndAnimtionOver")
         {
             print("EndAnimtionOver");
+            PauseGame(false);
         }
     }
 }

@@ -86,7 +86,7 @@ public class ProfileManager : MonoBehaviour
 	{
 		foreach (FieldInfo kField in typeof(GameRunningData).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 		{
-			if (!kField.IsNotSerialized)
+			if (!System.Attribute.IsDefined(kField, typeof(System.NonSerializedAttribute)))
 			{
 				yield return kField;
 			}

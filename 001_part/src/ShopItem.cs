@@ -21,10 +21,10 @@ public class ShopItem : MonoBehaviour
     void Start()
     {
         OnSellItemAnimation = GetComponent<SpriteAnimation>();
-		if(OnsellItemName == "RemoveAD" && GameRunningData.m_pIns.m_AlreadyRemoveAD)
+		if(OnsellItemName == "ZombieRemoveAD" && GameRunningData.m_pIns.m_AlreadyRemoveAD)
 		{
 			// Once ads are removed, the blank variant's clips are shown instead.
-			OnsellItemName = "RemoveADBlank";
+			OnsellItemName = "ZombieRemoveADBlank";
 		}
         OnSellItemAnimation.StopAll();
         OnSellItemAnimation.Play(OnsellItemName + "OnSell");
@@ -94,11 +94,11 @@ public class ShopItem : MonoBehaviour
 					
 					SoundController.m_pIns.PlaySoundByName("YX001");
 					GameObject controller = GameObject.FindWithTag("ShopUIController");
-					// The controller always receives "RemoveAD", even when the blank variant is
-					// shown.
-					if(OnsellItemName == "RemoveADBlank")
+					// The controller always receives "ZombieRemoveAD", even when the blank variant
+					// is shown.
+					if(OnsellItemName == "ZombieRemoveADBlank")
 					{
-						controller.SendMessage("ChangeOnSellItem", "RemoveAD");
+						controller.SendMessage("ChangeOnSellItem", "ZombieRemoveAD");
 					}
 					else
 					{

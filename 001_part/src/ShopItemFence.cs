@@ -73,11 +73,11 @@ public class ShopItemFence : MonoBehaviour
 				{
 					SoundController.m_pIns.PlaySoundByName("YX001");
 					GameObject controller = GameObject.FindWithTag("ShopUIController");
-					// Any type above 2 is reported as "Fence2", while the animation keeps the
+					// Any type above 2 is reported as "ZombieFence2", while the animation keeps the
 					// blank name set in Start.
 					if(GameRunningData.m_pIns.m_FenceType > 2)
 					{
-						controller.SendMessage("ChangeOnSellItem", "Fence2");
+						controller.SendMessage("ChangeOnSellItem", "ZombieFence2");
 					}
 					else
 					{

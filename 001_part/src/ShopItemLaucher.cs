@@ -77,9 +77,7 @@ public class ShopItemLaucher : MonoBehaviour
 				if(hitInfo.collider.gameObject == gameObject)
 				{
 					SoundController.m_pIns.PlaySoundByName("YX001");
-					// This item looks up the "UIController" tag, while the other shop items use
-					// "ShopUIController".
-					GameObject controller = GameObject.FindWithTag("UIController");
+					GameObject controller = GameObject.FindWithTag("ShopUIController");
 					// Any type above 2 is reported as "Launcher2", while the animation keeps the
 					// blank name.
 					if(GameRunningData.m_pIns.m_LauncherType > 2)

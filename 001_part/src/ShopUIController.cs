@@ -87,6 +87,21 @@ public class ShopUIController : MonoBehaviour {
 
 	void Awake(){
 		m_pIns = this;
+		IABAndroidManager.purchaseSucceededEvent += OnPurchaseSucceeded;
+		IABAndroidManager.purchaseFailedEvent += OnPurchaseFailed;
+	}
+
+	void OnDestroy(){
+		IABAndroidManager.purchaseSucceededEvent -= OnPurchaseSucceeded;
+		IABAndroidManager.purchaseFailedEvent -= OnPurchaseFailed;
+	}
+
+	void OnPurchaseSucceeded(string productId, string developerPayload){
+		GooglePurchaseSuccess(productId);
+	}
+
+	void OnPurchaseFailed(string productId, string developerPayload){
+		GooglePurchaseFailed();
 	}
 	
 	// Use this for initialization
@@ -209,14 +224,14 @@ public class ShopUIController : MonoBehaviour {
 			changeEquipment("root2",NoneSprite);
 			changeDialog(SpriteItemWindText);
 		}
-		else if (name == "ZombieLauncher")
+		else if (name == "Launcher")
 		{
 			OnSellItemText.text = string.Empty;
 			changeEquipment("root1",SpriteItemLauncherCrystal);
 			changeEquipment("root2",SpriteItemLauncherCrystal2);
 			changeDialog(SpriteItemLauncherCrystalText);
 		}
-		else if (name == "ZombieLauncher2")
+		else if (name == "Launcher2")
 		{
 			OnSellItemText.text = string.Empty;
 			changeEquipment("root1",SpriteItemLauncherGold);
@@ -510,7 +525,7 @@ public class ShopUIController : MonoBehaviour {
 				NoEnoughGem();
 			}
 	   }
-		else if(OnsellItemName == "ZombieLauncher")
+		else if(OnsellItemName == "Launcher")
 		{
 			if(GameRunningData.m_pIns.m_LauncherType != 1){
 				return;
@@ -537,7 +552,7 @@ public class ShopUIController : MonoBehaviour {
 				NoEnoughGem();
 			}
 		}
-		else if(OnsellItemName == "ZombieLauncher2")
+		else if(OnsellItemName == "Launcher2")
 		{
 		    
 			if(GameRunningData.m_pIns.m_LauncherType == 3){
@@ -725,7 +740,6 @@ public class ShopUIController : MonoBehaviour {
 			{
 				GameUIController.usingIn.Invoke_BuyingPanel();
 			}
-			GameUIController.usingIn.Invoke_BuyingPanel();
 			FlurryIAB("GetGemStart", "Gem", Common.BUY_COIN_AND_GEM_NUMBER[buyIndex]);
 			IABAndroid.purchaseProduct(Common.ANDROID_GOOGLE_PLAY_BUYCOIN_AND_GMO_KEY[buyIndex]);
 		}
