@@ -205,7 +205,7 @@ public static class Scenes
 			items[i].GetComponent<ShopItem>().OnsellItemName = names[i];
 		}
 		foreach (GameObject item in items) item.GetComponent<ShopItem>().tempTeach = items[5];
-		string[] packs = { "Gold1", "Gold2", "Gold3", "NewGem1", "NewGem2", "NewGem3" };
+		string[] packs = { "NewGem1", "NewGem2", "NewGem3", "Gold1", "Gold2", "Gold3" };
 		GameObject[] iap = new GameObject[packs.Length];
 		for (int i = 0; i < packs.Length; i++)
 		{
