@@ -65,7 +65,7 @@ namespace UnityEngine
 		internal static void RequestLevel(string name, bool async)
 		{
 			s_PendingLevel = name;
-			s_AsyncAt = async ? Unscaled + 2.0f : -1;
+			s_AsyncAt = async ? Unscaled + 3.5f : -1;
 		}
 
 		public static void Frame()

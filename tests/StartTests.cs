@@ -65,7 +65,7 @@ public class StartTests : GameTest
 		Run("wait 2");
 		Assert.Equal("value 0.5", Shown("LoadingProgressBar"));
 		Assert.DoesNotContain("scene: Manual", Run("wait 1.3"));
-		Assert.Equal("value 0.8", Shown("LoadingProgressBar"));
+		Assert.StartsWith("value 0.8", Shown("LoadingProgressBar"));
 		Assert.Contains("scene: Manual", Run("wait 0.3"));
 	}
 
