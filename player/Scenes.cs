@@ -151,6 +151,7 @@ public static class Scenes
 		Anim(c.bombEffectPrefab, null, false);
 		c.gameQuitCollider = Box(Obj("gameQuitCollider", menu), 960, 640);
 		c.creditsPanel = Obj("creditsPanel", menu, 0, 0, null, false);
+		Add<EasyMotion2D.SpriteRenderer>(c.creditsPanel);
 		Fill(c);
 		Add<UIController>(Obj("UIController"));
 		GameObject daily = Obj("DailyLoginPlugin");
