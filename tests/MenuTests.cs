@@ -89,6 +89,7 @@ public class MenuTests : GameTest
 		Run("press MainMenuUIController Invoke_Shop", "frames 1");
 		Assert.Equal("Shop", Data.m_WillBeLoadSceneName);
 		Assert.Equal(0, Data.m_whereIntoShop);
+		Start("MainMenu");
 		Run("press MainMenuUIController Invoke_Manual", "frames 1");
 		Assert.Equal("Manual", Data.m_WillBeLoadSceneName);
 	}
