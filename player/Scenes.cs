@@ -296,6 +296,7 @@ public static class Scenes
 			ui.statusBar = statusRoot;
 			ui.optionBtnAnim = Obj("optionBtnAnim", uiObj);
 			Anim(ui.optionBtnAnim, null, false, "NormalGameZombie", 1f, "PauseGameZombie", 1f, "ResumeGameZombie", 1f);
+			ui.m_pUIPanelManager = Add<UIPanelManager>(Obj("GamePanels", uiObj));
 			Fill(ui);
 			ui.optionFailed.active = ui.m_Mask.active = false;
 			MenuSurviveController menu = Add<MenuSurviveController>(Obj("MenuSurviveController"));
@@ -321,6 +322,7 @@ public static class Scenes
 			ui.teachManager = teach;
 			ui.optionBtnAnim = Obj("optionBtnAnim", uiObj);
 			Anim(ui.optionBtnAnim, null, false, "NormalGameZombie", 1f, "PauseGameZombie", 1f, "ResumeGameZombie", 1f);
+			ui.m_pUIPanelManager = Add<UIPanelManager>(Obj("GamePanels", uiObj));
 			ui.WinStars = Objs("WinStar", 3, uiObj);
 			foreach (GameObject star in ui.WinStars) { Add<Renderer>(star); Add<Animation>(star); }
 			ui.pauseOptionTeachLevel1 = Objs("PauseOptionTeach", 2, uiObj);
