@@ -46,7 +46,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(src.name + "(Clone)", false);
 			copy.tag = src.tag;
-			copy.m_Active = src.m_Active;
+			copy.m_Active = src.m_Active || src.m_Prefab;
 			copy.transform.position = src.transform.position;
 			copy.transform.localScale = src.transform.localScale;
 			copy.transform.parent = parent;
@@ -64,7 +64,9 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> m_Components = new List<Component>();
-		internal bool m_Active = true, m_DontDestroy;
+		internal bool m_Active = true, m_DontDestroy, m_Prefab;
+		/// <summary>Scene data: an inactive object standing for a prefab asset; its copies are active.</summary>
+		public void MarkPrefab() { m_Prefab = true; m_Active = false; }
 		public string tag = "Untagged";
 		public Transform transform;
 

@@ -29,7 +29,6 @@ public class ItemManager : MonoBehaviour
 		}
 		GameObject kItem = Instantiate(m_GemPrefab, position, Quaternion.identity) as GameObject;
 		kItem.name = "Gem";
-		kItem.SetActiveRecursively(true);
 		return kItem;
 	}
 
