@@ -288,7 +288,7 @@ public static class Scenes
 		GameObject bomb = Box(Obj("ItemSuperBomb", sceneRoot, 400, -250), 80, 80);
 		Add<EasyMotion2D.SpriteRenderer>(bomb);
 		Fill(Add<ItemSuperBomb>(bomb));
-		GameObject vaccine = Box(Obj("ItemVaccine", sceneRoot, 300, -250, "Item"), 60, 60);
+		GameObject vaccine = Box(Obj("ItemVaccine", sceneRoot, 300, -250), 60, 60);
 		Add<ItemVaccine>(vaccine);
 
 		GameObject uiObj;
@@ -300,7 +300,7 @@ public static class Scenes
 			ui.statusBar = statusRoot;
 			ui.optionBtnAnim = Obj("optionBtnAnim", uiObj);
 			Anim(ui.optionBtnAnim, null, false, "NormalGameZombie", 1f, "PauseGameZombie", 1f, "ResumeGameZombie", 1f);
-			ui.m_pUIPanelManager = Add<UIPanelManager>(Obj("GamePanels", uiObj));
+			ui.m_pUIPanelManager = Add<UIPanelManager>(Obj("SurvivePanels", uiObj));
 			Fill(ui);
 			ui.optionFailed.active = ui.m_Mask.active = false;
 			MenuSurviveController menu = Add<MenuSurviveController>(Obj("MenuSurviveController"));

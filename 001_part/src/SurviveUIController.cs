@@ -700,6 +700,8 @@ public class SurviveUIController : MonoBehaviour
 	{
 		PauseGame(true);
 		ComputeScore();
+		// PauseGame saved before the score was known; the high score is saved now.
+		ProfileManager.GetSingleton().SaveProfile();
 		OpenPanel("FinishPanel");
 		//init dead zombie of optionPanel , so that you can click the mouse
 		optionFailed.SetActiveRecursively(true);
