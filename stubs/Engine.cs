@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static float Unscaled;
 		internal static float s_FixedAccum;
 
-		internal class Timed { public MonoBehaviour owner; public float at; public Action run; public IEnumerator routine; public string name; }
+		internal class Timed { public MonoBehaviour owner; public float at; public Action run; public IEnumerator routine; }
 
 		public static void Log(string line)
 		{
@@ -185,6 +185,5 @@ namespace UnityEngine
 		public static void MouseUp(Vector3 pos) { s_MousePos = pos; s_MouseUp = true; s_MouseHeld = false; }
 		public static void Key(KeyCode key) { s_Key = key; }
 		public static void Button(string label) { s_Button = label; }
-		public static bool ButtonPending { get { return s_Button != null; } }
 	}
 }

@@ -71,7 +71,6 @@ namespace UnityEngine
 		public Transform transform;
 
 		public GameObject(string name) : this(name, true) { }
-		public GameObject() : this("New Game Object", true) { }
 		internal GameObject(string name, bool dummy)
 		{
 			this.name = name;
@@ -203,9 +202,8 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			MonoBehaviour self = this;
-			Engine.s_Timed.Add(new Engine.Timed { owner = this, at = Time.time + time, name = methodName, run = () => Engine.Call(self, methodName) });
+			Engine.s_Timed.Add(new Engine.Timed { owner = this, at = Time.time + time, run = () => Engine.Call(self, methodName) });
 		}
-		public void CancelInvoke(string methodName) { Engine.s_Timed.RemoveAll(t => t.owner == this && t.name == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); return new Coroutine(); }
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -227,8 +225,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public void Translate(float x, float y, float z) { position = position + new Vector3(x, y, z); }
 	}
 
@@ -287,7 +283,6 @@ namespace UnityEngine
 		public static float deltaTime;
 		public static float time;
 		public static float timeScale = 1;
-		public static float realtimeSinceStartup { get { return Engine.Unscaled; } }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27 }
@@ -414,7 +409,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		Mesh m_Mesh;
-		public Mesh sharedMesh;
 		/// <summary>Reading it gives this object its own copy, as Unity does.</summary>
 		public Mesh mesh { get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; } set { m_Mesh = value; } }
 	}
@@ -453,7 +447,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName { get { return Engine.LoadedLevel; } }
 		public static void LoadLevel(string name) { Engine.RequestLevel(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestLevel(name, true); return new AsyncOperation(); }
 		public static void Quit() { Engine.Log("quit"); Engine.Quit = true; }
@@ -513,7 +506,6 @@ namespace UnityEngine
 	{
 		public string text = string.Empty;
 		public string error;
-		public bool isDone = true;
 		public WWW(string url)
 		{
 			try
