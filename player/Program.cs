@@ -13,6 +13,7 @@ public static class Player
 	public static void Main(string[] args)
 	{
 		Start(args.Length > 0 ? args[0] : "Logo");
+		Frames(1);
 		string line;
 		while (!Engine.Quit && (line = Console.ReadLine()) != null)
 		{
@@ -43,7 +44,9 @@ public static class Player
 			case "frames": Frames(int.Parse(words[1])); break;
 			case "wait": Frames((int)Math.Ceiling(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.FrameTime - 0.001f)); break;
 			case "tap": Tap(words[1]); break;
-			case "press": Press(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
+			case "press": Press(words[1], words[2], words.Skip(3).ToArray()); break;
+			case "set": Set(words[1], words[2], words[3]); break;
+			case "drag": Drag(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
 			case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Frames(1); break;
 			case "button": Engine.Button(string.Join(" ", words.Skip(1))); Frames(1); break;
 			case "background": Engine.Broadcast("OnApplicationPause", true); Engine.Broadcast("OnApplicationFocus", false); Frames(1); break;
@@ -70,18 +73,50 @@ public static class Player
 		Engine.MouseUp(screen); Frames(1);
 	}
 
-	/// <summary>An EZ GUI button on that object calls the method.</summary>
-	public static void Press(string name, string method, string arg)
+	/// <summary>Press on the object, move it dx to the side over five frames while held, release.</summary>
+	public static void Drag(string name, float dx)
 	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) { Engine.Log("no active object " + name); return; }
+		Vector3 screen = Camera.WorldToScreen(go.transform.position);
+		Engine.MouseDown(screen); Frames(1);
+		for (int i = 1; i <= 5; i++)
+		{
+			go.transform.Translate(dx / 5, 0, 0);
+			Engine.MouseMove(screen + new Vector3(dx * i / 5, 0, 0)); Frames(1);
+		}
+		Engine.MouseUp(screen + new Vector3(dx, 0, 0)); Frames(1);
+	}
+
+	/// <summary>Sets a public field of a script on that object.</summary>
+	public static void Set(string name, string field, string value)
+	{
+		GameObject go = Named(name);
+		FieldInfo fi = null;
+		Component target = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => (fi = c.GetType().GetField(field)) != null);
+		if (target == null) { Engine.Log("no field " + field + " on " + name); return; }
+		fi.SetValue(target, Parse(value, fi.FieldType));
+		Frames(1);
+	}
+
+	// What only billing's answer may reach: a typed command gets no paid purchase.
+	static readonly string[] PaidOnly = { "purchaseSucceeded", "OnPurchaseSucceeded", "GooglePurchaseSuccess", "BuyGoldSuccess", "BuyGemSuccess" };
+
+	/// <summary>An EZ GUI button on that object calls the method, each word an argument (or one, joined).</summary>
+	public static void Press(string name, string method, string[] args)
+	{
+		if (PaidOnly.Contains(method)) { Engine.Log("refused: only billing's answer reaches " + method); return; }
 		GameObject go = Named(name);
 		if (go == null) { Engine.Log("no object " + name); return; }
 		foreach (Component c in go.GetComponents<Component>())
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				MethodInfo mi = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
+					.Where(m => m.Name == method && (m.GetParameters().Length == args.Length || (args.Length > 1 && m.GetParameters().Length == 1)))
+					.OrderBy(m => m.GetParameters().Length == args.Length ? 0 : 1).FirstOrDefault();
 				if (mi == null) continue;
-				object[] pass = arg == null ? new object[0] : new[] { Parse(arg, mi.GetParameters()[0].ParameterType) };
+				ParameterInfo[] ps = mi.GetParameters();
+				object[] pass = ps.Length == args.Length ? ps.Select((p, i) => Parse(args[i], p.ParameterType)).ToArray() : new[] { Parse(string.Join(" ", args), ps[0].ParameterType) };
 				try { mi.Invoke(c, pass); }
 				catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace); }
 				Frames(1);
@@ -136,7 +171,12 @@ public static class Player
 					parts.Add("mesh " + m.vertices.Length + " vertices, " + m.triangles.Length / 3 + " triangles");
 				}
 				else if (c is Renderer && !((Renderer)c).enabled) parts.Add("hidden");
+				else if (c is Animation && ((Animation)c).isPlaying) parts.Add("animation playing");
 			}
+			Vector3 at = go.transform.position, scale = go.transform.localScale;
+			if (go.GetComponent<Enemy>() != null || go.name == "ItemDragPanel") parts.Add("at " + at.x.ToString("0.#", CultureInfo.InvariantCulture) + ", " + at.y.ToString("0.#", CultureInfo.InvariantCulture));
+			if (go.GetComponent<Fence>() != null) parts.Add("hp " + go.GetComponent<Fence>().m_HP.ToString("0.#", CultureInfo.InvariantCulture));
+			if (scale.x != 1) parts.Add("scale " + scale.x.ToString("0.##", CultureInfo.InvariantCulture));
 			if (parts.Count > 0) Engine.Log(go.name + ": " + string.Join("; ", parts));
 		}
 	}

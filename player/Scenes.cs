@@ -250,6 +250,7 @@ public static class Scenes
 		panel.tabButtonList = Many<UIStateToggleBtn>("Tab", 4, panelObj);
 		panel.icon = Many<UIStateToggleBtn>("Icon", 4, panelObj);
 		panel.locked = Objs("Locked", 10, panelObj);
+		foreach (GameObject lockObj in panel.locked) Add<EasyMotion2D.SpriteRenderer>(lockObj);
 		panel.equipUIPanel = Obj("EquipUIPanel", panelObj);
 		Add<EquipUIController>(panel.equipUIPanel).m_EquipSlots = Many<SpriteText>("EquipSlot", 3, panel.equipUIPanel);
 		panel.talentUIControler = Obj("TalentUIControler", panelObj);
@@ -302,7 +303,8 @@ public static class Scenes
 			Anim(ui.optionBtnAnim, null, false, "NormalGameZombie", 1f, "PauseGameZombie", 1f, "ResumeGameZombie", 1f);
 			ui.m_pUIPanelManager = Add<UIPanelManager>(Obj("SurvivePanels", uiObj));
 			Fill(ui);
-			ui.optionFailed.active = ui.m_Mask.active = false;
+			foreach (GameObject hidden in new[] { ui.optionFailed, ui.m_Mask, ui.buyingPanel, ui.buyingPanelSuccess, ui.buyingPanelFailed, ui.buyingPanelTimeOut })
+				hidden.active = false;
 			MenuSurviveController menu = Add<MenuSurviveController>(Obj("MenuSurviveController"));
 			menu.managerNPC = npcObj;
 			menu.managerEnemy = enemyObj;
@@ -330,14 +332,15 @@ public static class Scenes
 			ui.WinStars = Objs("WinStar", 3, uiObj);
 			foreach (GameObject star in ui.WinStars) { Add<Renderer>(star); Add<Animation>(star); }
 			ui.pauseOptionTeachLevel1 = Objs("PauseOptionTeach", 2, uiObj);
-			ui.m_pItemDragPanel = Obj("ItemDragPanel", uiObj, 0, 0);
-			ui.m_Items = new[] { Obj("ItemSlot0", uiObj, -100, 0), Obj("ItemSlot1", uiObj, 0, 0), Obj("ItemSlot2", uiObj, 100, 0) };
+			ui.m_pItemDragPanel = Obj("ItemDragPanel", uiObj, -400, 0);
+			ui.m_Items = new[] { Obj("ItemSlot0", uiObj, -500, 0), Obj("ItemSlot1", uiObj, -400, 0), Obj("ItemSlot2", uiObj, -300, 0) };
 			ui.m_Item_Objects = Objs("ItemObject", 3, uiObj);
 			GameObject timer = Obj("GameTimer", mainPanel);
 			Fill(Add<GameTimer>(timer));
 			ui.timeCounter = timer;
 			Fill(ui);
-			foreach (GameObject hidden in new[] { ui.optionFinish, ui.optionFailed, ui.optionFailedLevel1, ui.m_LastSuccessPanel, ui.mask, ui.m_Mask })
+			foreach (GameObject hidden in new[] { ui.optionFinish, ui.optionFailed, ui.optionFailedLevel1, ui.m_LastSuccessPanel, ui.mask, ui.m_Mask,
+				ui.buyingPanel, ui.buyingPanelSuccess, ui.buyingPanelFailed, ui.buyingPanelTimeOut, ui.successPanel, ui.m_HelpPanelBackButton })
 				hidden.active = false;
 			GameObject card = Box(Obj("NPCActiveManager", null, 0, 0, "NPCCard"), 400, 500);
 			Anim(card, null, false).AddClip("NPCActiveStart", 1f, "StartAnimtionOver", 1f);
@@ -349,6 +352,7 @@ public static class Scenes
 			menu.demoSceneRoot = sceneRoot;
 			menu.statusBarUIRoot = statusRoot;
 			menu.gameUIController = uiObj;
+			menu.talentUIController = panel.talentUIControler;
 			menu.fence = fence;
 			menu.mainPanle = mainPanel;
 			menu.shopUIRoot = shopRoot;

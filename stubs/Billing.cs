@@ -1,7 +1,9 @@
 // Stand-in for the Android in-app billing plug-in (IABAndroid, MiniJsonExtensions). There is no
 // store here: every purchase answers unpaid, on the next frame, to the object named
 // IABAndroidManager as purchaseFailed with a JSON body. Only a test's own call may set
-// AnswerPaid. While the service is stopped (stopBillingService) nothing answers.
+// AnswerPaid. While the service is stopped (stopBillingService), or with the setting
+// BILLING_NO_ANSWER=1 (a store that does not answer), purchases go unanswered.
+using System;
 using System.Collections;
 using System.Text.Json;
 using UnityEngine;
@@ -20,6 +22,7 @@ public static class IABAndroid
 	public static void purchaseProduct(string productId)
 	{
 		Engine.Log("billing: purchase " + productId);
+		if (Environment.GetEnvironmentVariable("BILLING_NO_ANSWER") == "1") return;
 		string json = JsonSerializer.Serialize(new { itemId = productId, developerPayload = AnswerPaid ? string.Empty : "RESULT_BILLING_UNAVAILABLE|/|no billing service here" });
 		Answer(AnswerPaid ? "purchaseSucceeded" : "purchaseFailed", json);
 	}

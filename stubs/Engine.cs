@@ -182,6 +182,7 @@ namespace UnityEngine
 
 		// Input the player types.
 		public static void MouseDown(Vector3 pos) { s_MousePos = pos; s_MouseDown = true; s_MouseHeld = true; }
+		public static void MouseMove(Vector3 pos) { s_MousePos = pos; }
 		public static void MouseUp(Vector3 pos) { s_MousePos = pos; s_MouseUp = true; s_MouseHeld = false; }
 		public static void Key(KeyCode key) { s_Key = key; }
 		public static void Button(string label) { s_Button = label; }

@@ -449,7 +449,7 @@ namespace UnityEngine
 	{
 		public static void LoadLevel(string name) { Engine.RequestLevel(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestLevel(name, true); return new AsyncOperation(); }
-		public static void Quit() { Engine.Log("quit"); Engine.Quit = true; }
+		public static void Quit() { Engine.Log("quit"); Engine.Quit = true; Engine.Broadcast("OnApplicationQuit", null); }
 		public static void OpenURL(string url) { Engine.Log("open url: " + url); }
 	}
 

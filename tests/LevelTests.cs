@@ -44,7 +44,10 @@ public class LevelTests : GameTest
 		Assert.Equal(gold + 40 + 50, Data.m_GlobleMoney);
 		Assert.Equal("text \"40+50\"", Shown("WinGoldText"));
 		Assert.Equal("text \"100\"", Shown("WinHitRateText"));
+		Data.levelDog = 3;
 		Run("press GameUIController Invoke_Next");
+		Assert.Equal("TalentUIPanel", Get<UIPanelManager>("GamePanels").CurrentPanel);
+		Assert.Equal("text \"Lv3\"", Shown("TalentLevel0"));
 		Assert.Equal(9, Data.m_CurrentSelectLevel);
 		Assert.False(Data.isGaming);
 		Assert.Equal(1, Time.timeScale);
@@ -57,7 +60,7 @@ public class LevelTests : GameTest
 		EnemyManager.m_pInstance.m_Fence.GetComponent<Fence>().m_HP = 40;
 		Run("press EnemyManager GameOver true", "wait 1.1");
 		Assert.Equal(2, Data.m_LevelState[3]);
-		Assert.Null(Shown("WinStar0"));
+		Assert.Equal("animation playing", Shown("WinStar0"));
 		Assert.Equal("hidden", Shown("WinStar1"));
 		Play(4);
 		Data.m_LevelState[4] = 3;
@@ -81,6 +84,7 @@ public class LevelTests : GameTest
 		Assert.False(EnemyManager.m_pInstance.m_bGameOver);
 		Run("press EnemyManager GameOver false", "press GameUIController Invoke_Menu", "wait 0.5");
 		Assert.NotNull(Shown("existGold"));
+		Assert.Equal("TalentUIPanel", Get<UIPanelManager>("GamePanels").CurrentPanel);
 		Assert.False(Data.isGaming);
 	}
 
@@ -141,13 +145,8 @@ public class LevelTests : GameTest
 	public void ItemStripSnapsToTheNearestItem()
 	{
 		Play(4);
-		Transform strip = Get<Transform>("ItemDragPanel");
-		strip.position = new Vector3(80, 0, 0);
-		Engine.MouseDown(Vector3.zero);
-		Run("frames 1");
-		Engine.MouseUp(Vector3.zero);
-		Run("frames 200");
-		Assert.Equal(100, strip.position.x, 1);
+		Run("drag ItemDragPanel 80", "frames 200");
+		Assert.Equal(-300, Get<Transform>("ItemDragPanel").position.x, 1);
 		Assert.Equal(1.1f, Get<Transform>("ItemObject1").localScale.x);
 	}
 
@@ -172,6 +171,13 @@ public class LevelTests : GameTest
 		Assert.Equal(350, (EnemyManager.m_pInstance.m_AliveEnemyList[0].transform.position - afterFirst).magnitude, 1);
 		Assert.Equal(ItemSuperBomb_State.State_Idle, Get<ItemSuperBomb>("ItemSuperBomb").stateMaxBomb);
 		Assert.Equal("sprites SuperBomb=noGemSprite", Shown("ItemSuperBomb"));
+		// A replay while the blasts still play: the next super bomb still finds free effects.
+		Run("press GameUIController Invoke_Replay", "frames 1");
+		Data.m_GlobleGem = 15;
+		before = EnemyManager.m_pInstance.m_AliveEnemyList[0].transform.position;
+		Run("tap ItemSuperBomb", "press GameUIController Invoke_MakeSureMaxBombOk");
+		Assert.Equal("playing Effect_FireGroundBIG", Shown("Effect_FireGround"));
+		Assert.Equal(100, (EnemyManager.m_pInstance.m_AliveEnemyList[0].transform.position - before).magnitude, 1);
 	}
 
 	[Fact]

@@ -35,7 +35,8 @@ public class SurviveTests : GameTest
 		Assert.Equal(1, Data.m_GlobleGem);
 		Assert.Equal("text \"1\"", Shown("GemText"));
 		Assert.Equal(new Vector2(0, 0), Get<EasyMotion2D.GUIElement>("GemElement").position);
-		Run("press SurviveUIController ChangeItemBagNum 0");
+		Run("press SurviveUIController ChangeItemBagNum 0 2");
+		Assert.Equal("text \"2\"", Shown("ItemBag1Num"));
 		Run("press SurviveUIController AddScore 150");
 		Assert.Equal("text \"150\"", Shown("ScreenScoreText"));
 		string finish = Run("press EnemyManager GameOver false");

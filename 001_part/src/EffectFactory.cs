@@ -32,7 +32,8 @@ public class EffectFactory : MonoBehaviour
 			m_Pools[type] = new List<EffectBase>();
 		}
 		List<EffectBase> kPool = m_Pools[type];
-		kPool.RemoveAll(kEffect => kEffect == null);
+		// A playing effect here is one the clear-out has just destroyed (at the end of the frame).
+		kPool.RemoveAll(kEffect => kEffect == null || kEffect.m_bPlaying);
 		while (kPool.Count < m_PoolSize)
 		{
 			EffectBase kEffect = NewEffect(type);

@@ -13,6 +13,7 @@ public class MenuDemoController : MonoBehaviour
 	public GameObject demoSceneRoot;
 	public GameObject statusBarUIRoot;
 	public GameObject gameUIController;
+	public GameObject talentUIController;
 	public GameObject fence;
 	public GameObject mainPanle;
 	public GameObject shopUIRoot;
@@ -68,6 +69,8 @@ public class MenuDemoController : MonoBehaviour
 		statusBarUIRoot.SetActiveRecursively(true);
 		shopUIRoot.SetActiveRecursively(true);
 		panelUIController.SendMessage("Start");
+		gameUIController.SendMessage("Invoke_TalentPanel");
+		talentUIController.SendMessage("InitGame");
 		musicController.SendMessage("InitScript");
 		EffectFactory.m_pInstance.ResetState();
 
