@@ -179,7 +179,7 @@ public class ShopTests : GameTest
 		Assert.Contains("IABAndroidManager transactionsRestored:", output);
 		Assert.Contains("billing: confirm pending purchases", output);
 		Assert.Contains("billing: logging True", output);
-		Assert.Contains("quit", Run("button Quit and Crash App (for testing)"));
+		Assert.Contains("billing: stopped", Run("button Quit and Crash App (for testing)"));
 	}
 
 	[Fact]
