@@ -329,7 +329,13 @@ public static class Scenes
 			ui.optionBtnAnim = Obj("optionBtnAnim", uiObj);
 			Anim(ui.optionBtnAnim, null, false, "NormalGameZombie", 1f, "PauseGameZombie", 1f, "ResumeGameZombie", 1f);
 			ui.m_pUIPanelManager = Add<UIPanelManager>(Obj("GamePanels", uiObj));
-			ui.WinStars = Objs("WinStar", 3, uiObj);
+			GameObject finishPanel = Obj("FinishPanel", ui.m_pUIPanelManager.gameObject);
+			ui.optionFinish = Obj("optionFinish", finishPanel);
+			Add<EasyMotion2D.SpriteRenderer>(ui.optionFinish);
+			ui.WinGoldText = Add<SpriteText>(Obj("WinGoldText", ui.optionFinish));
+			ui.WinGemText = Add<SpriteText>(Obj("WinGemText", ui.optionFinish));
+			ui.WinHitRateText = Add<SpriteText>(Obj("WinHitRateText", ui.optionFinish));
+			ui.WinStars = Objs("WinStar", 3, ui.optionFinish);
 			foreach (GameObject star in ui.WinStars) { Add<Renderer>(star); Add<Animation>(star); }
 			ui.pauseOptionTeachLevel1 = Objs("PauseOptionTeach", 2, uiObj);
 			ui.m_pItemDragPanel = Obj("ItemDragPanel", uiObj, -400, 0);
@@ -339,7 +345,8 @@ public static class Scenes
 			Fill(Add<GameTimer>(timer));
 			ui.timeCounter = timer;
 			Fill(ui);
-			foreach (GameObject hidden in new[] { ui.optionFinish, ui.optionFailed, ui.optionFailedLevel1, ui.m_LastSuccessPanel, ui.mask, ui.m_Mask,
+			finishPanel.SetActiveRecursively(false);
+			foreach (GameObject hidden in new[] { ui.optionFailed, ui.optionFailedLevel1, ui.m_LastSuccessPanel, ui.mask, ui.m_Mask,
 				ui.buyingPanel, ui.buyingPanelSuccess, ui.buyingPanelFailed, ui.buyingPanelTimeOut, ui.successPanel, ui.m_HelpPanelBackButton })
 				hidden.active = false;
 			GameObject card = Box(Obj("NPCActiveManager", null, 0, 0, "NPCCard"), 400, 500);

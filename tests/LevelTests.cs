@@ -48,6 +48,8 @@ public class LevelTests : GameTest
 		Run("press GameUIController Invoke_Next");
 		Assert.Equal("TalentUIPanel", Get<UIPanelManager>("GamePanels").CurrentPanel);
 		Assert.Equal("text \"Lv3\"", Shown("TalentLevel0"));
+		Assert.Null(Shown("optionFinish"));
+		Assert.Null(Shown("WinGoldText"));
 		Assert.Equal(9, Data.m_CurrentSelectLevel);
 		Assert.False(Data.isGaming);
 		Assert.Equal(1, Time.timeScale);
