@@ -103,6 +103,9 @@ public class MenuTests : GameTest
 		Assert.Equal("sprites Image=ENEMY_CRAZYFOLLOWER", Shown("CharactorImage"));
 		Run("press ManualUIController SetSelectEnemyType ENEMY_KING");
 		Assert.Equal("sprites Image=ENEMY_KING", Shown("CharactorImage"));
+		Run("press ManualUIController SetSelectEnemyType ENEMY_GIRL_ZOMBIE");
+		Assert.Equal("sprites Image=ENEMY_GIRL_ZOMBIE", Shown("CharactorImage"));
+		Assert.NotEqual(ENEMY_TYPE.ENEMY_NONE, Get<ManualUIController>("ManualUIController").m_CurrentSelectEnemy);
 		Run("press ManualUIController Invoke_OpenChoosePanel");
 		Assert.Equal("panel ChooseEnemyPanel", Shown("m_pUIPanelManager"));
 		Run("press ManualUIController Invoke_OpenChooseNPCPanel", "press ManualUIController SetSelectNPCType NPC_HEDGEHOG", "press ManualUIController Invoke_OpenChoosePanel");

@@ -1,13 +1,8 @@
-/// <summary>
-/// ENEMY_GIRL_ZOMBIE = 0 resets the count, so it has the same value as ENEMY_NONE, and
-/// ENEMY_HELMET_GIRL has the same value as ENEMY_BASE. Switches on this enum cannot tell those
-/// pairs apart.
-/// </summary>
 public enum ENEMY_TYPE
 {
 	ENEMY_NONE,
 	ENEMY_BASE,
-	ENEMY_GIRL_ZOMBIE = 0,
+	ENEMY_GIRL_ZOMBIE,
 	ENEMY_HELMET_GIRL,
 	ENEMY_SHIELD_GIRL,
 	ENEMY_PROFESSOR,

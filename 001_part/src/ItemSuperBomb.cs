@@ -75,7 +75,7 @@ public class ItemSuperBomb : MonoBehaviour {
 	void UpdateSuperBombState() {
 		if (GameRunningData.m_pIns.m_GlobleGem < Common.superBombCostGem) {
 			ChangeSprite ("SuperBomb", noGemSprite);
-		}else {
+		}else if (!isBeSelect) {
 			ChangeSprite ("SuperBomb", normalSprite);
 		}
 	}
@@ -109,6 +109,7 @@ public class ItemSuperBomb : MonoBehaviour {
 			if (!isBeSelect) {
 				return;
 			}
+			isBeSelect = false;
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit = new RaycastHit();
 			if (!Physics.Raycast (ray,out hit)) {

@@ -16,30 +16,23 @@ public class ManualImages : MonoBehaviour
 
 	public void ChangeNPC(NPC_TYPE type)
 	{
-		if (System.Enum.IsDefined(typeof(TEACH_PIC_TYPE), type.ToString()))
-		{
-			ShowPicture((TEACH_PIC_TYPE)System.Enum.Parse(typeof(TEACH_PIC_TYPE), type.ToString()));
-		}
+		ShowPicture(type.ToString());
 	}
 
 	public void ChangeEnemy(ENEMY_TYPE type)
 	{
-		// The enemies share their values with TEACH_PIC_TYPE, but for the crazy follower.
-		if (type == ENEMY_TYPE.ENEMY_CRAZYFOLLOWER)
-		{
-			ShowPicture(TEACH_PIC_TYPE.ENEMY_CRAZYFOLLOWER);
-		}
-		else if ((int)type <= (int)TEACH_PIC_TYPE.ENEMY_KING)
-		{
-			ShowPicture((TEACH_PIC_TYPE)(int)type);
-		}
+		ShowPicture(type.ToString());
 	}
 
-	void ShowPicture(TEACH_PIC_TYPE picture)
+	void ShowPicture(string picture)
 	{
+		if (!System.Enum.IsDefined(typeof(TEACH_PIC_TYPE), picture))
+		{
+			return;
+		}
 		foreach (EasyMotion2D.Sprite kSprite in m_Pictures)
 		{
-			if (kSprite.name == picture.ToString())
+			if (kSprite.name == picture)
 			{
 				m_Renderer.GetSpriteTransform("Image").overrideSprite = kSprite;
 			}

@@ -59,8 +59,6 @@ public class MenuSurviveController : MonoBehaviour
 	/// </summary>
 	public void Restart()
 	{
-		GameRunningData.m_pIns.isGaming = true;
-
 		if(GameRunningData.m_pIns.m_EquipNPCs[0].type == NPC_TYPE.NPC_NONE
            && GameRunningData.m_pIns.m_EquipNPCs[1].type == NPC_TYPE.NPC_NONE 
            && GameRunningData.m_pIns.m_EquipNPCs[2].type == NPC_TYPE.NPC_NONE)
@@ -69,6 +67,7 @@ public class MenuSurviveController : MonoBehaviour
 			PanelUIController.usingIn.SelectNPCJudge();
 			return;
 		}
+		GameRunningData.m_pIns.isGaming = true;
 
 		if(optionPanle != null)
 		{

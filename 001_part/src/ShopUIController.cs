@@ -716,6 +716,7 @@ public class ShopUIController : MonoBehaviour {
 		}
 		else
 		{
+			isTimeOutPurchase = true;
 			GameRunningData.m_pIns.m_GlobleMoney =  GameRunningData.m_pIns.m_GlobleMoney + Common.BUY_COIN_AND_GEM_NUMBER[buyIndex];
 			ChasherAnimation.StopAll();
 			ChasherAnimation.Play("UseGold");
@@ -745,6 +746,7 @@ public class ShopUIController : MonoBehaviour {
 		}
 		else
 		{
+			isTimeOutPurchase = true;
 			GameRunningData.m_pIns.m_GlobleGem = GameRunningData.m_pIns.m_GlobleGem + Common.BUY_COIN_AND_GEM_NUMBER[buyIndex];
 			ChasherAnimation.StopAll();
 			ChasherAnimation.Play("UseGem");
