@@ -19,7 +19,7 @@ public class ItemSuperBomb : MonoBehaviour {
 	Vector3 positionMaxBomb;
 	
 	float m_SplashDeltaTime = 0;
-	int indexTemp = 0;
+	int indexMaxBomb = 0;
 	bool isBeSelect = false;
 	EasyMotion2D.SpriteRenderer spriteRenderer;
 	
@@ -36,11 +36,11 @@ public class ItemSuperBomb : MonoBehaviour {
 		UpdateSuperBombState();
 	}
 	
-	void ChangeSprite(string SpriteName, EasyMotion2D.Sprite needChangeprite) {
+	void ChangeSprite(string SpriteName, EasyMotion2D.Sprite needChangeSprite) {
 		SpriteTransform spriteTransform = null;
 		spriteTransform = spriteRenderer.GetSpriteTransform(SpriteName);
 		if (spriteTransform != null) {
-			spriteTransform.overrideSprite = needChangeprite;
+			spriteTransform.overrideSprite = needChangeSprite;
 		}
 	}
 	void Update () {
@@ -50,11 +50,11 @@ public class ItemSuperBomb : MonoBehaviour {
 		ProcessLogic();
 		UpdateSuperBombState();
 		
-		GameObject kFunce = EnemyManager.m_pInstance.m_Fence;
-		Fence funceScript = (Fence)kFunce.GetComponent ("Fence");
+		GameObject kFence = EnemyManager.m_pInstance.m_Fence;
+		Fence fenceScript = (Fence)kFence.GetComponent ("Fence");
 		// Ratio of current to base fence HP; below 0.5 the button blinks, e.g. 40 of 100 gives
 		// 0.4.
-		float hpRatio = (float)funceScript.m_HP/(float)funceScript.m_BaseHP;
+		float hpRatio = fenceScript.m_HP/fenceScript.m_BaseHP;
 		if (hpRatio < 0.5f) {
 			m_SplashDeltaTime += Time.deltaTime;
 			// Every 0.2 seconds alpha flips between 1 and 0.2, so one full blink takes 0.4
@@ -136,40 +136,40 @@ public class ItemSuperBomb : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs once per step, with indexTemp from 0 to 9, and picks a random blast point from a region
+	/// Runs once per step, with indexMaxBomb from 0 to 9, and picks a random blast point from a region
 	/// chosen by the step; step 9 also ends the chain.
 	/// </summary>
 	IEnumerator WaitMaxBomb() {
-		switch (indexTemp) {
+		switch (indexMaxBomb) {
 			case 0:
-				positionMaxBomb = new Vector3 ((float)Random.Range (-300,0),(float)Random.Range (-150,0),0);
+				positionMaxBomb = new Vector3 (Random.Range (-300,0),Random.Range (-150,0),0);
 				break;
 			case 1:
-				positionMaxBomb = new Vector3 ((float)Random.Range (-300,250),(float)Random.Range (0,350),0);
+				positionMaxBomb = new Vector3 (Random.Range (-300,250),Random.Range (0,350),0);
 				break;
 			case 2:
-				positionMaxBomb = new Vector3 ((float)Random.Range (0,250),(float)Random.Range (-150,0),0);
+				positionMaxBomb = new Vector3 (Random.Range (0,250),Random.Range (-150,0),0);
 				break;
 			case 3:
-				positionMaxBomb = new Vector3 ((float)Random.Range (0,250),(float)Random.Range (0,350),0);
+				positionMaxBomb = new Vector3 (Random.Range (0,250),Random.Range (0,350),0);
 				break;
 			case 4:
-				positionMaxBomb = new Vector3 ((float)Random.Range (-300,0),(float)Random.Range (-150,0),0);
+				positionMaxBomb = new Vector3 (Random.Range (-300,0),Random.Range (-150,0),0);
 				break;
 			case 5:
-				positionMaxBomb = new Vector3 ((float)Random.Range (-300,250),(float)Random.Range (0,350),0);
+				positionMaxBomb = new Vector3 (Random.Range (-300,250),Random.Range (0,350),0);
 				break;
 			case 6:
-				positionMaxBomb = new Vector3 ((float)Random.Range (0,250),(float)Random.Range (-150,0),0);
+				positionMaxBomb = new Vector3 (Random.Range (0,250),Random.Range (-150,0),0);
 				break;
 			case 7:
-				positionMaxBomb = new Vector3 ((float)Random.Range (0,250),(float)Random.Range (0,350),0);
+				positionMaxBomb = new Vector3 (Random.Range (0,250),Random.Range (0,350),0);
 				break;
 			case 8:
-				positionMaxBomb = new Vector3 ((float)Random.Range (-300,250),(float)Random.Range (-150,350),0);
+				positionMaxBomb = new Vector3 (Random.Range (-300,250),Random.Range (-150,350),0);
 				break;
 			case 9:
-				positionMaxBomb = new Vector3 ((float)Random.Range (-300,250),(float)Random.Range (-150,350),0);
+				positionMaxBomb = new Vector3 (Random.Range (-300,250),Random.Range (-150,350),0);
 				
 				// Setting Idle here makes the check below fail, so step 9 plays no blast and
 				// starts no further step.
@@ -177,7 +177,7 @@ public class ItemSuperBomb : MonoBehaviour {
 				// The final wave pushes every living enemy with power 350, against 100 for the
 				// first wave.
 				for (int i = 0;i < EnemyManager.m_pInstance.m_AliveEnemyList.Count;i++) {
-					Vector3 kItemFireDirection = new Vector3((float)Random.Range (-300,300),(float)Random.Range (-300,300),0);
+					Vector3 kItemFireDirection = new Vector3(Random.Range (-300,300),Random.Range (-300,300),0);
 					MsgItemFireBomb kMsgItemFireBomb = new MsgItemFireBomb();
 					kMsgItemFireBomb.m_Power = 350;
 					kMsgItemFireBomb.m_Direction = kItemFireDirection;
@@ -206,8 +206,8 @@ public class ItemSuperBomb : MonoBehaviour {
 
 			// Ten steps at most: steps 0 to 8 each start the next, which reuses this same
 			// coroutine.
-			if (indexTemp < 9) {
-				indexTemp++;
+			if (indexMaxBomb < 9) {
+				indexMaxBomb++;
 				StartCoroutine(WaitMaxBomb());
 			}
 		}
@@ -219,21 +219,21 @@ public class ItemSuperBomb : MonoBehaviour {
 		EffectBase effect = EffectFactory.m_pInstance.GetEffectFromPool (EFFECT_TYPE.Effect_FireBomb);
 		if (effect != null) {
 			effect.PlayEffect();
-			effect.transform.position = new Vector3 ((float)Random.Range (-300,250),(float)Random.Range (-150,350),0);
+			effect.transform.position = new Vector3 (Random.Range (-300,250),Random.Range (-150,350),0);
 		}
 		EffectBase effectGround = EffectFactory.m_pInstance.GetEffectFromPool (EFFECT_TYPE.Effect_FireGround);
 		if (effectGround != null) {
 			effectGround.gameObject.SendMessage("SetBombType","BIG");
 			effectGround.PlayEffect();
-			effectGround.transform.position = new Vector3 ((float)Random.Range (-300,250),(float)Random.Range (-150,350),0);;
+			effectGround.transform.position = new Vector3 (Random.Range (-300,250),Random.Range (-150,350),0);
 		}
 
 		// Resets the counter so each trigger restarts the chain from step 0.
-		indexTemp = 0;
+		indexMaxBomb = 0;
 		StartCoroutine(WaitMaxBomb());
 		
 		for (int i = 0;i < EnemyManager.m_pInstance.m_AliveEnemyList.Count;i++) {
-			Vector3 kItemFireDirection = new Vector3((float)Random.Range (-300,300),(float)Random.Range (-300,300),0);
+			Vector3 kItemFireDirection = new Vector3(Random.Range (-300,300),Random.Range (-300,300),0);
 			MsgItemFireBomb kMsgItemFireBomb = new MsgItemFireBomb();
 			kMsgItemFireBomb.m_Power = 100;
 			kMsgItemFireBomb.m_Direction = kItemFireDirection;
