@@ -50,9 +50,9 @@ public class PanelUIController : MonoBehaviour {
 		}
 		
 		
-		ShopUIController ShopUIController_
+		ShopUIController shopController
 		= shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
-		ShopUIController_.AnimationAllStop();
+		shopController.AnimationAllStop();
 
 		// Tabs and icons use index order equip, talent, item, purchase; state 1 marks the active
 		// tab.
@@ -69,9 +69,9 @@ public class PanelUIController : MonoBehaviour {
 		
 		this.shopBgUIPanel.SetActiveRecursively(false);
 		
-		EquipUIController EquipUIControler_
+		EquipUIController equipController
 		= equipUIPanel.GetComponent ("EquipUIController") as EquipUIController;
-		EquipUIControler_.Invoke_ItemOpenEquipOK();
+		equipController.Invoke_ItemOpenEquipOK();
 	}
 	
 	public void Invoke_OpenTalentPanel()
@@ -95,8 +95,8 @@ public class PanelUIController : MonoBehaviour {
 		}
 		talentSwitchJudge=true;
 		
-		ShopUIController ShopUIController_ = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
-		ShopUIController_.AnimationAllStop();
+		ShopUIController shopController = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
+		shopController.AnimationAllStop();
 		
 		this.OpenPanel( "TalentUIPanel" );
 		this.tabButtonList[0].SetState(0);
@@ -110,8 +110,8 @@ public class PanelUIController : MonoBehaviour {
 		this.shopBgUIPanel.SetActiveRecursively(false);
 		
 		InitLocked();
-		TalentUIControler TalentUIControler_ = talentUIControler.GetComponent ("TalentUIControler") as TalentUIControler;
-		TalentUIControler_.InitGame();
+		TalentUIControler talentController = talentUIControler.GetComponent ("TalentUIControler") as TalentUIControler;
+		talentController.InitGame();
 	}
 	
 	public void Invoke_OpenItemPanel()
@@ -135,19 +135,19 @@ public class PanelUIController : MonoBehaviour {
 		
 		this.shopBgUIPanel.SetActiveRecursively(true);
 		
-		ShopUIController ShopUIController_ = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
-		ShopUIController_.ChangeOnSellItem("None");
-		ShopUIController_.ChangeDefaultDialog();
+		ShopUIController shopController = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
+		shopController.ChangeOnSellItem("None");
+		shopController.ChangeDefaultDialog();
 		// Calling Start again re-reads the shop contents so the item list is up to date.
-		ShopUIController_.Start();//refresh
+		shopController.Start();//refresh
 		
-		ShopItemFence ShopItemFence_ = OnSellItemsFence.GetComponent ("ShopItemFence") as ShopItemFence;
-		ShopItemFence_.NormalStatus();
+		ShopItemFence fenceItem = OnSellItemsFence.GetComponent ("ShopItemFence") as ShopItemFence;
+		fenceItem.NormalStatus();
 		// Expects at least 7 sale items and, below, 6 purchase entries in the arrays.
 		for(int i = 0; i < 7; i++)
 		{
-			ShopItem Item_ = OnSellItems[i].GetComponent ("ShopItem") as ShopItem;
-			Item_.NormalItemStatus();
+			ShopItem item = OnSellItems[i].GetComponent ("ShopItem") as ShopItem;
+			item.NormalItemStatus();
 		}
 	}
 	
@@ -201,40 +201,40 @@ public class PanelUIController : MonoBehaviour {
 	
 	private void DisplayMaxGold()
 	{
-		ShopUIController ShopUIController_ = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
-		ShopUIController_.ChangeOnSellItem("Gold3");
-		ShopUIController_.ChangeMaxDialog();
+		ShopUIController shopController = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
+		shopController.ChangeOnSellItem("Gold3");
+		shopController.ChangeMaxDialog();
 		
 		for(int i = 0; i < 6; i++)
 		{
-			IAPGem Item_ = OnSellIAP[i].GetComponent ("IAPGem") as IAPGem;
-			Item_.NormalIAPStatus();
+			IAPGem item = OnSellIAP[i].GetComponent ("IAPGem") as IAPGem;
+			item.NormalIAPStatus();
 		}
 		// Entry 5 is highlighted for gold and entry 2 for gems, after every entry is reset.
-		IAPGem Item__ = OnSellIAP[5].GetComponent ("IAPGem") as IAPGem;
-		Item__.DisplayMaxGold();
+		IAPGem maxItem = OnSellIAP[5].GetComponent ("IAPGem") as IAPGem;
+		maxItem.DisplayMaxGold();
 	}
 	
 	public void DisplayMaxGem()
 	{
-		ShopUIController ShopUIController_ = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
-		ShopUIController_.ChangeOnSellItem("NewGem3");
-		ShopUIController_.ChangeMaxGemDialog();
+		ShopUIController shopController = shopUIControler.GetComponent ("ShopUIController") as ShopUIController;
+		shopController.ChangeOnSellItem("NewGem3");
+		shopController.ChangeMaxGemDialog();
 		
 		for(int i = 0; i < 6; i++)
 		{
-			IAPGem Item_ = OnSellIAP[i].GetComponent ("IAPGem") as IAPGem;
-			Item_.NormalIAPStatus();
+			IAPGem item = OnSellIAP[i].GetComponent ("IAPGem") as IAPGem;
+			item.NormalIAPStatus();
 		}
-		IAPGem Item__ = OnSellIAP[2].GetComponent ("IAPGem") as IAPGem;
-		Item__.DisplayMaxGold();
+		IAPGem maxItem = OnSellIAP[2].GetComponent ("IAPGem") as IAPGem;
+		maxItem.DisplayMaxGold();
 	}
 	public void DisplayNormalAnimation()
 	{
 		for(int i = 0; i < 6; i++)
 		{
-			IAPGem Item_ = OnSellIAP[i].GetComponent ("IAPGem") as IAPGem;
-			Item_.NormalIAPStatus();
+			IAPGem item = OnSellIAP[i].GetComponent ("IAPGem") as IAPGem;
+			item.NormalIAPStatus();
 		}
 	}
 	

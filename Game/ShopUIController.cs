@@ -539,9 +539,9 @@ public class ShopUIController : MonoBehaviour {
 				ChasherAnimation.Play("UseGem");
 				ShopItemLaucher LauncherScript = LauncherItem.GetComponent<ShopItemLaucher>();
 				LauncherScript.OnsellItemName = "Launcher2";
-				EasyMotion2D.SpriteAnimation LancherAnim = LauncherItem.GetComponent<EasyMotion2D.SpriteAnimation>();
-				LancherAnim.StopAll();
-				LancherAnim.Play("Launcher2Selling");
+				EasyMotion2D.SpriteAnimation LauncherAnim = LauncherItem.GetComponent<EasyMotion2D.SpriteAnimation>();
+				LauncherAnim.StopAll();
+				LauncherAnim.Play("Launcher2Selling");
 				ChangeOnSellItem("Launcher2");
 				FlurryCheckPurchase (OnsellItemName);
 				SoundController.m_pIns.PlaySoundByName("YX002");
@@ -567,9 +567,9 @@ public class ShopUIController : MonoBehaviour {
 				ChasherAnimation.Play("UseGem");
 				ShopItemLaucher LauncherScript = LauncherItem.GetComponent<ShopItemLaucher>();
 				LauncherScript.OnsellItemName = "LauncherBlank";
-				EasyMotion2D.SpriteAnimation LancherAnim = LauncherItem.GetComponent<EasyMotion2D.SpriteAnimation>();
-				LancherAnim.StopAll();
-				LancherAnim.Play("LauncherBlankSelling");
+				EasyMotion2D.SpriteAnimation LauncherAnim = LauncherItem.GetComponent<EasyMotion2D.SpriteAnimation>();
+				LauncherAnim.StopAll();
+				LauncherAnim.Play("LauncherBlankSelling");
 				ChangeOnSellItem("Launcher2");
 		      	FlurryCheckPurchase (OnsellItemName);
 				SoundController.m_pIns.PlaySoundByName("YX002");

@@ -22,10 +22,10 @@ public class StatusTopBarControler : MonoBehaviour
 		// The level number within the chapter, assuming 16 levels per chapter. For example,
 		// chapter 2 and level 20 give 20 - 16 = 4. A result of zero or below falls back to the
 		// absolute level.
-		int levelText = GameRunningData.m_pIns.m_CurrentSelectLevel - multiple * 16;
-		if (levelText <= 0)
+		int levelInChapter = GameRunningData.m_pIns.m_CurrentSelectLevel - multiple * 16;
+		if (levelInChapter <= 0)
 		{
-			levelText = GameRunningData.m_pIns.m_CurrentSelectLevel;
+			levelInChapter = GameRunningData.m_pIns.m_CurrentSelectLevel;
 		}
 		if (GameRunningData.m_pIns.surviveJudge)
 		{
@@ -34,7 +34,7 @@ public class StatusTopBarControler : MonoBehaviour
 		else
 		{
 			// The leading spaces position the numbers inside the top bar art.
-			currentLevelText.Text = "      " + GameRunningData.m_pIns.m_CurrentSelectChapter + "   " + levelText;
+			currentLevelText.Text = "      " + GameRunningData.m_pIns.m_CurrentSelectChapter + "   " + levelInChapter;
 		}
 	}
 
