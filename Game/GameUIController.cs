@@ -174,10 +174,8 @@ public class GameUIController : MonoBehaviour
         
         if (typeNPC != null && levelNPC != null)
         {
-            string tempTypeNPC = "npcName" + i;
-            string tempLevelNPC = "npcLevel" + i;
-            articleParams.Add(tempTypeNPC, typeNPC);
-            articleParams.Add(tempLevelNPC, levelNPC);
+            articleParams.Add("npcName" + i, typeNPC);
+            articleParams.Add("npcLevel" + i, levelNPC);
         }
         
         }
@@ -472,13 +470,12 @@ public class GameUIController : MonoBehaviour
 
         if (m_MusicBtn != null)
         {
-            // Toggle state 0 means on and 1 means off.
-            int curState = GameRunningData.m_pIns.m_bMusicOn ? 0 : 1;
+            int curState = GameRunningData.m_pIns.m_bMusicOn ? (int)MusicState.on : (int)MusicState.off;
             m_MusicBtn.SetToggleState(curState);
         }
         if (m_SoundBtn != null)
         {
-            int curState = GameRunningData.m_pIns.m_bSoundOn ? 0 : 1;
+            int curState = GameRunningData.m_pIns.m_bSoundOn ? (int)MusicState.on : (int)MusicState.off;
             m_SoundBtn.SetToggleState(curState);
         }
 
@@ -507,12 +504,12 @@ public class GameUIController : MonoBehaviour
 
         if (m_MusicBtn != null)
         {
-            int curState = GameRunningData.m_pIns.m_bMusicOn ? 0 : 1;
+            int curState = GameRunningData.m_pIns.m_bMusicOn ? (int)MusicState.on : (int)MusicState.off;
             m_MusicBtn.SetToggleState(curState);
         }
         if (m_SoundBtn != null)
         {
-            int curState = GameRunningData.m_pIns.m_bSoundOn ? 0 : 1;
+            int curState = GameRunningData.m_pIns.m_bSoundOn ? (int)MusicState.on : (int)MusicState.off;
             m_SoundBtn.SetToggleState(curState);
         }
 
@@ -597,7 +594,7 @@ public class GameUIController : MonoBehaviour
         tempItem.TriggerItemMaxBomb();
         // Triggering the super bomb costs 10 gems. The cost also counts toward this level's gem
         // total.
-        AddGem(-10);
+        AddGem(-Common.superBombCostGem);
 
     }
 
@@ -867,16 +864,16 @@ public class GameUIController : MonoBehaviour
 		// The bounds check keeps the last level from writing past the end of the array.
 		if (GameRunningData.m_pIns.m_CurrentSelectLevel < GameRunningData.m_pIns.m_LevelState.Length) {
 			int state = GameRunningData.m_pIns.m_LevelState[GameRunningData.m_pIns.m_CurrentSelectLevel];
-			// The next level is unlocked only if it is still 0, meaning locked, so replays do not
-			// overwrite its earned stars.
-			if (state == 0) {
+			// The next level is unlocked only if it is still locked, so replays do not overwrite its
+			// earned stars.
+			if (state == (int)LEVEL_STATE.LOCK) {
 				GameRunningData.m_pIns.m_FinalLevel = GameRunningData.m_pIns.m_CurrentSelectLevel + 1;
 			
-				// Levels 9, 21 and 40 are unlocked with state 5 instead of 1.
+				// Levels 9, 21 and 40 are unlocked as BETTING instead of OPEN.
 				if (GameRunningData.m_pIns.m_FinalLevel == 9 || GameRunningData.m_pIns.m_FinalLevel == 21 || GameRunningData.m_pIns.m_FinalLevel == 40 ) {
-					GameRunningData.m_pIns.m_LevelState[GameRunningData.m_pIns.m_CurrentSelectLevel] = 5;
+					GameRunningData.m_pIns.m_LevelState[GameRunningData.m_pIns.m_CurrentSelectLevel] = (int)LEVEL_STATE.BETTING;
 				} else {
-					GameRunningData.m_pIns.m_LevelState[GameRunningData.m_pIns.m_CurrentSelectLevel] = 1;
+					GameRunningData.m_pIns.m_LevelState[GameRunningData.m_pIns.m_CurrentSelectLevel] = (int)LEVEL_STATE.OPEN;
 				}
 			}
 		}
@@ -922,7 +919,7 @@ public class GameUIController : MonoBehaviour
 		Fence	fence = (Fence)fenceObj.GetComponent("Fence");
 		// The fence health is expressed as a percentage. Example: 40 of 50 HP gives 80, which does
 		// not pass the strict > 80 check for 3 stars.
-		float fenceRate = (float)fence.m_HP / (float)fence.m_BaseHP * 100.0f; 
+		float fenceRate = fence.m_HP / fence.m_BaseHP * 100.0f; 
 		// Time is the value GameTimer holds. A larger value scores better, so it reads as time
 		// remaining.
 		float time = GameTimer.m_pInstance.m_GameTime;

@@ -56,11 +56,11 @@ public class MainMenuUIController : MonoBehaviour {
 		
 		if (GameRunningData.m_pIns.m_bMusicOn)
 		{
-			buttonSound.SetState(0);
+			buttonSound.SetState((int)MusicState.on);
 		}
 		else
 		{
-			buttonSound.SetState(1);
+			buttonSound.SetState((int)MusicState.off);
 		}
 	
 	}
@@ -134,13 +134,12 @@ public class MainMenuUIController : MonoBehaviour {
 		
 		if(PGAdvertise.sharedInstance.IsShowing())return;
 		
-		// Music and sound are switched together as one setting; button state 0 means on and 1
-		// means off.
+		// Music and sound are switched together as one setting.
 		if (GameRunningData.m_pIns.m_bMusicOn)
 		{
 			GameRunningData.m_pIns.ChangeMusic (false);
 			GameRunningData.m_pIns.ChangeSound (false);
-			buttonSound.SetState(1);
+			buttonSound.SetState((int)MusicState.off);
 			
 			GameRunningData.m_pIns.m_bMusicOn = false;
 			GameRunningData.m_pIns.m_bSoundOn = false;
@@ -149,7 +148,7 @@ public class MainMenuUIController : MonoBehaviour {
 		{
 			GameRunningData.m_pIns.ChangeMusic (true);
 			GameRunningData.m_pIns.ChangeSound (true);
-			buttonSound.SetState(0);
+			buttonSound.SetState((int)MusicState.on);
 			
 			GameRunningData.m_pIns.m_bMusicOn = true;
 			GameRunningData.m_pIns.m_bSoundOn = true;

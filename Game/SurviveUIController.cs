@@ -421,7 +421,7 @@ public class SurviveUIController : MonoBehaviour
 		tempSuperBomb.TriggerItemMaxBomb();
 		// The gem cost is taken here, after the bomb has triggered. The gem balance is not checked
 		// in this method.
-		AddGem(-10);
+		AddGem(-Common.superBombCostGem);
 	}
 	
 	public void Invoke_MakeSureMaxBombCancel()
@@ -710,10 +710,8 @@ public class SurviveUIController : MonoBehaviour
 
 		// flurry  statistic
 		Dictionary<string,string> dic = new  Dictionary<string,string>();
-		string wav = CurrentWaveNum.ToString ();
-		string scor = CurrentScore.ToString ();
-		dic.Add("wave" , wav);
-		dic.Add("score" , scor);
+		dic.Add("wave" , CurrentWaveNum.ToString ());
+		dic.Add("score" , CurrentScore.ToString ());
 		FlurryAndroid.logEvent("SurviveComplete" , dic );
 	}
 	

@@ -22,13 +22,13 @@ public class UIController : MonoBehaviour {
 
         m_temp = 0;
         // Names DailyItem1 to DailyItem5 are the same keys that debug() deletes from PlayerPrefs.
-        string[] m_dailyItemName = new string[5];
+        string[] dailyItemName = new string[5];
 
-        for (int i = 0; i < m_dailyItemName.Length; i++)
+        for (int i = 0; i < dailyItemName.Length; i++)
         {
-            m_dailyItemName[i] = "DailyItem" + (i + 1);
+            dailyItemName[i] = "DailyItem" + (i + 1);
         }
-        dailyPicFirstPosition = new Vector3[m_dailyItemName.Length];
+        dailyPicFirstPosition = new Vector3[dailyItemName.Length];
         dailyPicFirstPosition[0] = new Vector3(-240, 255, -168);
         dailyPicFirstPosition[1] = new Vector3(-15, 110, -168);
         dailyPicFirstPosition[2] = new Vector3(-320, -46, -168);
@@ -45,7 +45,7 @@ public class UIController : MonoBehaviour {
         if (DailyTime.m_pIns.m_getInternetTimeResult == INTERNET_TIME_RESULT.Internet)
         {
             DailyLoginPlugin.m_pIns.InitInUIController(this.gameObject, "LastLoginDateTime", "bExchange", "ContinueLoginNumber", true,
-                                                       m_dailyItemName, dailyPicFirstPosition,
+                                                       dailyItemName, dailyPicFirstPosition,
                                                        true, m_dailyItemOffset,
                                                        m_checkItemFirstPosition, m_checkItemOffsetY, m_checkItemNumberFirstPosition);
         }
@@ -219,56 +219,56 @@ public class UIController : MonoBehaviour {
 
 
     /// <summary>
-    /// Reward codes: -3, -2 and -1 are gold, 1 to 3 are gems and 4 to 9 are props. This table must
-    /// match the one in Invoke_GetItemPic. Any other code grants nothing.
+    /// Reward codes are DAILY_LOGIN_ITEM_TYPE values: gold, gems and props. This table must match
+    /// the one in Invoke_GetItemPic. Any other code grants nothing.
     /// </summary>
     void GetItemEffect(int id)
     {
-        if (id == -3)
+        if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gold_200)
         {
             GameRunningData.m_pIns.m_GlobleMoney += 200;
         }
-        else if (id == -2)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gold_400)
         {
             GameRunningData.m_pIns.m_GlobleMoney += 400;
         }
-        else if (id == -1)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gold_500)
         {
             GameRunningData.m_pIns.m_GlobleMoney += 500;
         }
-        else if (id == 1)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gem_5)
         {
             GameRunningData.m_pIns.m_GlobleGem += 5;
         }
-        else if (id == 2)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gem_10)
         {
             GameRunningData.m_pIns.m_GlobleGem += 10;
         }
-        else if (id == 3)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gem_15)
         {
             GameRunningData.m_pIns.m_GlobleGem += 15;
         }
-        else if (id == 6)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Awake)
         {
             GameRunningData.m_pIns.ItemAwakeNum++;
         }
-        else if (id == 5)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Ice)
         {
             GameRunningData.m_pIns.ItemIceNum++;
         }
-        else if (id == 4)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Bomb)
         {
             GameRunningData.m_pIns.ItemBombNum++;
         }
-        else if (id == 7)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Scarecrow)
         {
             GameRunningData.m_pIns.ItemScarecrowNum++;
         }
-        else if (id == 8)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Vaccine)
         {
             GameRunningData.m_pIns.ItemVaccineNum++;
         }
-        else if (id == 9)
+        else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Wind)
         {
             GameRunningData.m_pIns.ItemWindNum++;
         }
@@ -295,55 +295,55 @@ public class UIController : MonoBehaviour {
             Debug.Log("IdString:  " + str + "Int:  " + id);
 
             // Code 0 has no reward, so it is logged and no icon is placed.
-            if (id == 0)
+            if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_None)
             {
                 Debug.Log("Get Item Pic Error , pic Id == 0");
             }
-            else if (id == -3)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gold_200)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Gold_200");
             }
-            else if (id == -2)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gold_400)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Gold_400");
             }
-            else if (id == -1)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gold_500)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Gold_500");
             }
-            else if (id == 6)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Awake)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Awake");
             }
-            else if (id == 4)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Bomb)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Bomb");
             }
-            else if (id == 5)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Ice)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Ice");
             }
-            else if (id == 1)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gem_5)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Gem_5");
             }
-            else if (id == 2)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gem_10)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Gem_10");
             }
-            else if (id == 3)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Gem_15)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Gem_15");
             }
-            else if (id == 7)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Scarecrow)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Scarecrow");
             }
-            else if (id == 8)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Vaccine)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Vaccine");
             }
-            else if (id == 9)
+            else if (id == (int)DAILY_LOGIN_ITEM_TYPE.Daily_Login_Item_Wind)
             {
                 DailyLoginPlugin.m_pIns.GetDailyItemPic(day, "Pic_Wind");
             }
