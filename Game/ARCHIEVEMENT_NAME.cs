@@ -1,5 +1,5 @@
 //--------------------
-//  ARCHIEVEVMENT_NAME
+//  ARCHIEVEMENT_NAME
 public enum ARCHIEVEMENT_NAME
 {
 	ARCH_CrazyVeggies = 0,			// crazy veggies	Ta ma de fan qie

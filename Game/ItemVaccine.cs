@@ -42,11 +42,8 @@ public class ItemVaccine : ItemBase {
 	}
 	
 	/// <summary>
-	/// Cans the be trigger.
+	/// Whether the item can be triggered now.
 	/// </summary>
-	/// <returns>
-	/// The be trigger.
-	/// </returns>
 	public override bool CanBeTrigger ()
 	{
 		// Blocks a new trigger while a vaccine effect is still active, so effects do not stack.

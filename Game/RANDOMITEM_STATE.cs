@@ -1,5 +1,5 @@
 //------------------
-//  RANDOMITEM_SATTE
+//  RANDOMITEM_STATE
 public enum RANDOMITEM_STATE
 {
 	CAN_BUY = 0,
