@@ -136,8 +136,8 @@ public class ItemSuperBomb : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs once per step, with indexMaxBomb from 0 to 9, and picks a random blast point from a region
-	/// chosen by the step; step 9 also ends the chain.
+	/// Runs once per step, with indexMaxBomb from 0 to 9, and picks a random blast point from a
+	/// region chosen by the step; step 9 also ends the chain.
 	/// </summary>
 	IEnumerator WaitMaxBomb() {
 		switch (indexMaxBomb) {
